@@ -293,7 +293,7 @@ public partial class Inventory_DailyStock : System.Web.UI.Page
     {
         string FileXML = "Language_03.xml";
         string pathPrefix = Request.PhysicalApplicationPath;
-        FileXML = pathPrefix + "\\Resources\\" + FileXML;
+        FileXML = pathPrefix + Path.DirectorySeparatorChar + "Resources" + Path.DirectorySeparatorChar + FileXML;
 
         List<pRoMiSeLanguage.Language_Data> list = new List<pRoMiSeLanguage.Language_Data>();
         list = pRoMiSeLanguage.pRoMiSeLanguage.ListLangInfo(20005, 1, -1, langId, FileXML);
