@@ -9,10 +9,10 @@ namespace POSInventoryStockCardModule
     public static class StockCardModule
     {
         #region Stock count view
-        // One row per kind of stock movement: its id, name and sign in stock (+1 in, -1 out).
+        // One row per kind of stock movement (a document type that moves stock): its id and name.
         public static DataTable StockCountColumn(CDBUtil dbUtil, MySqlConnection conn)
         {
-            MySqlDataAdapter adapter = new MySqlDataAdapter(@"SELECT DocumentTypeID, DocumentTypeName, MovementInStock 
+            MySqlDataAdapter adapter = new MySqlDataAdapter(@"SELECT DocumentTypeID, DocumentTypeName 
                                                               FROM DocumentType WHERE MovementInStock<>0 
                                                               ORDER BY DocumentTypeID", conn);
             DataTable dt = new DataTable();

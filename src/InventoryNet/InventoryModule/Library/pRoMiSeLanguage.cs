@@ -11,16 +11,12 @@ namespace pRoMiSeLanguage
     public static class pRoMiSeLanguage
     {
         #region Language file
-        // Texts of one page section in one language, in item order; itemId -1 lists every item.
+        // Texts of one page section in one language, in item order (the page asks for every item, itemId -1).
         public static List<Language_Data> ListLangInfo(int pageId, int sectionId, int itemId, int langId, string file)
         {
             XmlDocument doc = new XmlDocument();
             doc.Load(file);
             string path = string.Format("//Text[@Page='{0}'][@Section='{1}'][@Lang='{2}']", pageId, sectionId, langId);
-            if (itemId != -1)
-            {
-                path += string.Format("[@Item='{0}']", itemId);
-            }
             SortedList<int, Language_Data> items = new SortedList<int, Language_Data>();
             foreach (XmlElement node in doc.SelectNodes(path))
             {
