@@ -8,7 +8,7 @@ DELETE FROM StaffRoleInventory; DELETE FROM Document; DELETE FROM DocDetail; DEL
 REPLACE INTO ProductLevel VALUES (2, 'Kitchen');
 INSERT INTO StaffRoleInventory VALUES (1, 1), (1, 2);
 INSERT INTO Materials VALUES (1, 'M02', 'Milk, fresh', 'Box', 12), (2, 'M01', 'น้ำตาล', 'Bag', 1);
-INSERT INTO Document VALUES (10, 1, 5, CURDATE(), 0), (11, 1, 5, CURDATE(), 0), (20, 1, 1, CURDATE() - INTERVAL 1 DAY, 0),
+INSERT INTO Document VALUES (10, 1, 5, CURDATE(), 0), (11, 1, 5, CURDATE(), 0), (12, 1, 5, CURDATE(), 0), (20, 1, 1, CURDATE() - INTERVAL 1 DAY, 0),
     (21, 1, 3, CURDATE(), 0), (22, 1, 1, CURDATE() + INTERVAL 1 DAY, 0), (20, 2, 1, CURDATE(), 0);
 INSERT INTO DocDetail VALUES (10, 1, 1, -1, 5, 'Can'), (10, 1, 2, 3, 2, 'Bag'), (11, 1, 1, 9, 9, 'Can'), (20, 1, 1, 60, 0, 'Can'),
     (20, 1, 2, 10, 0, 'Bag'), (21, 1, 1, 12, 0, 'Can'), (22, 1, 1, 1200, 0, 'Can'), (20, 2, 1, 600, 0, 'Can');
@@ -35,6 +35,7 @@ export_csv() # DocumentID: posts the page's form back with the export button, pr
 
 page=$(curl -s "$EN" | tr -d '\r\n\t')
 check "open: settings" 'require_var = {"staffId":1,"staffRole":1,"langId":1,"dbShopId":1,"docStatus":0}' "$page"
+check "open: settings from text" 'require_var = {"staffId":0,"staffRole":1' "$(curl -s "$PAGE?StaffID=a&StaffRoleID=1&LangID=1")"
 check "open: role's inventories" '<select name="ddlInv" id="ddlInv"><option selected="selected" value="1">Main inventory</option><option value="2">Kitchen</option></select>' "$page"
 check "open: day list" "<option selected=\"selected\" value=\"$(date +%d -d "$(date +%Y-%m-01) +1 month -1 day")\">" "$(grep -o '<select name="ddlDateTo".*' <<< "$page")"
 check "open: month list" "<option selected=\"selected\" value=\"$(date +%-m)\">$(LC_ALL=C date +%B)</option>" "$page"
@@ -58,6 +59,7 @@ check "database unreachable: log" 'StockCountDaily PageLoad: MySql.Data.MySqlCli
 check "export document (DocDetail, -1 not counted)" \
     "Content-Disposition: attachment; filename=Daily%20stock.csv|$HEADER|1,M01,น้ำตาล,2.00,3.00,1.00,Bag|2,M02,\"Milk, fresh\",5.00,0.00,-5.00,Can|" "$(export_csv 10)"
 check "export document (DocDetailTemp)" "|$HEADER|1,M02,\"Milk, fresh\",5.00,7.00,2.00,Can|" "$(export_csv 11)"
+check "export document without rows" "filename=Daily%20stock.csv|$HEADER|" "$(export_csv 12)"
 check "export daily stock" "|$HEADER|1,M01,น้ำตาล,10.00,0,0,Bag|2,M02,\"Milk, fresh\",4.00,0,0,Box|" "$(export_csv 0)"
 
 echo "$passed passed, $failed failed"

@@ -44,10 +44,11 @@ public partial class Inventory_DailyStock : System.Web.UI.Page
             }
 
             StringBuilder str = new StringBuilder();
+            int number;
             str.Append("{");
-            str.Append("\"staffId\":" + Request.Params.Get("StaffID"));
-            str.Append(",\"staffRole\":" + Request.Params.Get("StaffRoleID"));
-            str.Append(",\"langId\":" + Request.Params.Get("LangID"));
+            str.Append("\"staffId\":" + (int.TryParse(Request.Params.Get("StaffID"), out number) ? number : 0));
+            str.Append(",\"staffRole\":" + (int.TryParse(Request.Params.Get("StaffRoleID"), out number) ? number : 0));
+            str.Append(",\"langId\":" + (int.TryParse(Request.Params.Get("LangID"), out number) ? number : 0));
             str.Append(",\"dbShopId\":" + dbShopId);
             str.Append(",\"docStatus\":0");
             str.Append("}");
@@ -122,6 +123,10 @@ public partial class Inventory_DailyStock : System.Web.UI.Page
                 {
                     DataRow drStock = dtStock.Rows[i];
                     DataRow dr = dt.NewRow();
+                    if (drStock.IsNull("ProductAmount"))
+                    {
+                        continue;
+                    }
 
                     decimal discount = Convert.ToDecimal(drStock["ProductDiscount"]);
                     decimal totalQty = Convert.ToDecimal(drStock["ProductAmount"]) == -1 ? 0 : Convert.ToDecimal(drStock["ProductAmount"]);
