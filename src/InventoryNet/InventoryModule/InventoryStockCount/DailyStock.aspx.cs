@@ -122,11 +122,11 @@ public partial class Inventory_DailyStock : System.Web.UI.Page
                 for (int i = 0; i < dtStock.Rows.Count; i++)
                 {
                     DataRow drStock = dtStock.Rows[i];
-                    DataRow dr = dt.NewRow();
                     if (drStock.IsNull("ProductAmount"))
                     {
                         continue;
                     }
+                    DataRow dr = dt.NewRow();
 
                     decimal discount = Convert.ToDecimal(drStock["ProductDiscount"]);
                     decimal totalQty = Convert.ToDecimal(drStock["ProductAmount"]) == -1 ? 0 : Convert.ToDecimal(drStock["ProductAmount"]);
