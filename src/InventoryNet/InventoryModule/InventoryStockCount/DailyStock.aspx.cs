@@ -130,14 +130,14 @@ public partial class Inventory_DailyStock : System.Web.UI.Page
 
                     decimal discount = Convert.ToDecimal(drStock["ProductDiscount"]);
                     decimal totalQty = Convert.ToDecimal(drStock["ProductAmount"]) == -1 ? 0 : Convert.ToDecimal(drStock["ProductAmount"]);
-                    decimal ams = totalQty - discount;
+                    decimal difference = totalQty - discount;
 
                     dr[0] = (i + 1);
                     dr[1] = drStock["MaterialCode"];
                     dr[2] = drStock["MaterialName"];
                     dr[3] = discount.ToString(formatClass.MaterialQtyFormat, culture);
                     dr[4] = totalQty.ToString(formatClass.MaterialQtyFormat, culture);
-                    dr[5] = ams.ToString(formatClass.MaterialQtyFormat, culture);
+                    dr[5] = difference.ToString(formatClass.MaterialQtyFormat, culture);
                     dr[6] = drStock["UnitName"];
                     dt.Rows.Add(dr);
                 }
