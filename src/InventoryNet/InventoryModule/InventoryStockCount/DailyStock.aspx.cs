@@ -253,15 +253,15 @@ public partial class Inventory_DailyStock : System.Web.UI.Page
 
     public void BindInv()
     {
-        List<Shop_Data> dt = ClsWebInventory.Shops.GetInventoryViewForStock(dbUtil, conn, int.Parse(Request.Params.Get("StaffRoleID")));
-        if (dt.Count > 0)
+        List<Shop_Data> inventories = ClsWebInventory.Shops.GetInventoryViewForStock(dbUtil, conn, int.Parse(Request.Params.Get("StaffRoleID")));
+        if (inventories.Count > 0)
         {
-            for (int i = 0; i <= dt.Count - 1; i++)
+            for (int i = 0; i <= inventories.Count - 1; i++)
             {
                 // Report drop down 
                 System.Web.UI.WebControls.ListItem item = new System.Web.UI.WebControls.ListItem();
-                item.Text = dt[i].ProductLevelName;
-                item.Value = dt[i].ProductLevelID.ToString();
+                item.Text = inventories[i].ProductLevelName;
+                item.Value = inventories[i].ProductLevelID.ToString();
                 ddlInv.Items.Add(item);
 
                 // Stock History drop down 
