@@ -202,7 +202,7 @@ public partial class Inventory_DailyStock : System.Web.UI.Page
         else
         {
             DataTable dtColumn = POSInventoryStockCardModule.StockCardModule.StockCountColumn(dbUtil, conn);
-            dt = POSInventoryStockCardModule.StockCardModule.DailyStockCountViewDetail(dbUtil, conn, dtColumn, int.Parse(ddlInv.SelectedValue), DateTime.Now, 1, 1, 1, 1, "1");
+            dt = POSInventoryStockCardModule.StockCardModule.DailyStockCountViewDetail(dbUtil, conn, dtColumn, shopId, DateTime.Now, 1, 1, 1, 1, "1");
         }
         return dt;
     }
