@@ -300,8 +300,7 @@ public partial class Inventory_DailyStock : System.Web.UI.Page
         string pathPrefix = Request.PhysicalApplicationPath;
         FileXML = pathPrefix + Path.DirectorySeparatorChar + "Resources" + Path.DirectorySeparatorChar + FileXML;
 
-        List<pRoMiSeLanguage.Language_Data> list = new List<pRoMiSeLanguage.Language_Data>();
-        list = pRoMiSeLanguage.pRoMiSeLanguage.ListLangInfo(20005, 1, -1, langId, FileXML);
+        List<pRoMiSeLanguage.Language_Data> list = pRoMiSeLanguage.pRoMiSeLanguage.ListLangInfo(20005, 1, -1, langId, FileXML);
         int i = 1;
         foreach (pRoMiSeLanguage.Language_Data info in list)
         {
