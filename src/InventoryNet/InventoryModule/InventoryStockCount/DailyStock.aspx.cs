@@ -48,7 +48,7 @@ public partial class Inventory_DailyStock : System.Web.UI.Page
             str.Append("{");
             str.Append("\"staffId\":" + (int.TryParse(Request.Params.Get("StaffID"), out number) ? number : 0));
             str.Append(",\"staffRole\":" + (int.TryParse(Request.Params.Get("StaffRoleID"), out number) ? number : 0));
-            str.Append(",\"langId\":" + (int.TryParse(Request.Params.Get("LangID"), out number) ? number : 0));
+            str.Append(",\"langId\":" + langId);
             str.Append(",\"dbShopId\":" + dbShopId);
             str.Append(",\"docStatus\":0");
             str.Append("}");
